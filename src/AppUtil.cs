@@ -328,6 +328,11 @@ namespace LoraNetWSV2
             return decimalValue;
         }
 
+        private static void hexToDecimal(string hexVal)
+        {
+            decimalValue = InetUtil.getDecimalValue(hexVal);
+        }
+
         public static long getDecimalValue(byte[] dzPrm)
         {
             viewHex(dzPrm);

@@ -149,6 +149,21 @@ namespace LoraNetWSV2
         }
 
         /// <summary>
+        /// Adds the value of the upper-case hex text to decimalValue; a character that is not a hex
+        /// digit throws.
+        /// </summary>
+        static void hexToDecimal(string hexVal)
+        {
+            for (int i = 0; i < hexVal.Length; i++)
+            {
+                int deger = "0123456789ABCDEF".IndexOf(hexVal[i]);
+                if (deger < 0)
+                    throw new Exception("Hex karakter geçersiz!");
+                decimalValue = decimalValue * 16 + deger;
+            }
+        }
+
+        /// <summary>
         /// Pads to two hex digits per byte, so leading zero bytes keep their place; bytes are read
         /// big-endian.
         /// </summary>

@@ -395,7 +395,7 @@ namespace LoraNetWSV2
                     {
                         cmd.Connection = cnn;
                         cmd.CommandText = " EXEC dbo.SP_DEVICE_COMLOG_KAYDET @FIRMA, @SERVERID, @DEVID, @COMOK ";
-                        cmd.Parameters.Add(new SqlParameter("@FIRMA", serverId));
+                        cmd.Parameters.Add(new SqlParameter("@FIRMA", firmaNo));
                         cmd.Parameters.Add(new SqlParameter("@SERVERID", serverId));
                         cmd.Parameters.Add(new SqlParameter("@DEVID", devid));
                         cmd.Parameters.Add(new SqlParameter("@COMOK", comok));
