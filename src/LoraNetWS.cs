@@ -65,7 +65,6 @@ namespace LoraNetWSV2
                 tcpListener.Start();
                 tcpListener.BeginAcceptTcpClient(baglantiKabul, null);
 
-                durdur.Reset();
                 isThread = new Thread(isDongusu);
                 isThread.IsBackground = true;
                 isThread.Start();
