@@ -57,7 +57,9 @@ namespace LoraNetWSV2
 
         internal static string tokenID = "TOKEN_ID_PLACEHOLDER";
 
+        [ThreadStatic]
         private static string hexValue = "";
+        [ThreadStatic]
         private static long decimalValue = 0;
 
         internal static int comPeriodMax = 100;
@@ -134,8 +136,14 @@ namespace LoraNetWSV2
 
                     byte[] bytes = Encoding.GetEncoding(1254).GetBytes(prmData);
 
-                    fileStream.Write(bytes, 0, bytes.Length);
-                    fileStream.Close();
+                    try
+                    {
+                        fileStream.Write(bytes, 0, bytes.Length);
+                    }
+                    finally
+                    {
+                        fileStream.Close();
+                    }
                 }
 
             }
@@ -195,8 +203,14 @@ namespace LoraNetWSV2
                     }
                     prmData = "\r\n" + string.Format("{0:dd.MM.yyyy HH:mm:ss}", DateTime.Now) + "," + prmData;
                     byte[] bytes = Encoding.ASCII.GetBytes(prmData);
-                    fileStream.Write(bytes, 0, bytes.Length);
-                    fileStream.Close();
+                    try
+                    {
+                        fileStream.Write(bytes, 0, bytes.Length);
+                    }
+                    finally
+                    {
+                        fileStream.Close();
+                    }
                 }
 
             }
@@ -236,16 +250,17 @@ namespace LoraNetWSV2
                     {
                         return;
                     }
-                    char[] ch = jsonData.ToCharArray();
-                    byte[] bs = new byte[ch.Length];
-                    for (int i = 0; i < ch.Length; i++)
+                    byte[] bs = Encoding.UTF8.GetBytes(jsonData);
+                    try
                     {
-                        bs[i] = Convert.ToByte(ch[i]);
+                        fs.Write(bs, 0, bs.Length);
+                        fs.Flush();
                     }
-                    fs.Write(bs, 0, bs.Length);
-                    fs.Flush();
-                    fs.Close();
-                    fs.Dispose();
+                    finally
+                    {
+                        fs.Close();
+                        fs.Dispose();
+                    }
                 }
             }
             catch (System.Exception exp)
@@ -278,7 +293,7 @@ namespace LoraNetWSV2
                         long secDiv = 60;
 
                         long secCount = oneMinute * secDiv * secDiv;
-                        long threeHoursAgo = ticks1970 - (secCount);
+                        long threeHoursAgo = ticks1970 - (secCount * 24 * logGunSayiTmp);
 
                         if (ticks < threeHoursAgo)
                         {
@@ -310,7 +325,7 @@ namespace LoraNetWSV2
                     try
                     {
                         System.IO.FileInfo fi = new System.IO.FileInfo(f);
-                        if (fi.CreationTime < DateTime.Now.AddHours(-3)) fi.Delete();
+                        if (fi.CreationTime < DateTime.Now.AddDays(-logGunSayiTmp)) fi.Delete();
                     }
                     catch { }
                 }
@@ -546,7 +561,7 @@ namespace LoraNetWSV2
             {
                 for (int i = 0; i < dz1.Length; i++)
                 {
-                    if (i >= startIndex && i < dlength)
+                    if (i >= startIndex && i < startIndex + dlength)
                     {
                         str = str + Convert.ToChar(dz1[i]).ToString();
                     }

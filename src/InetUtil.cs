@@ -128,15 +128,17 @@ namespace LoraNetWSV2
 
 
         /// <summary>
-        /// Shared static scratch state for the hex conversions below. Calls from several threads at
-        /// once can overwrite each other's results.
+        /// Static scratch state for the hex conversions below, one copy per thread, so calls from
+        /// several threads at once do not overwrite each other's results.
         /// </summary>
+        [ThreadStatic]
         static string hexValue = "";
+        [ThreadStatic]
         static long decimalValue = 0;
 
 
         /// <summary>
-        /// Converts a hex string to a number through the shared fields. They must be reset before
+        /// Converts a hex string to a number through the scratch fields. They must be reset before
         /// each conversion.
         /// </summary>
         public static long getDecimalValue(string hexVal)
@@ -254,7 +256,7 @@ namespace LoraNetWSV2
         }
 
         /// <summary>
-        /// Recursively prepends hex digits, least significant first. It writes the shared hexValue
+        /// Recursively prepends hex digits, least significant first. It writes the hexValue
         /// only when the remaining value drops below 16.
         /// </summary>
         static void decimalToHex(long desimal, string hexvalue)

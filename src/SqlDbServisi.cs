@@ -124,10 +124,13 @@ namespace LoraNetWSV2
                         ", kartId:" + kartId +
                         ", serverId:" + serverId + ", rawData:" + rawData + " ", "");
                 }
-                // The web service response is not checked on this path.
-                AppUtil.getInetWS().LORA_SaveDeviceData(AppUtil.tokenID,
+                LoraNetWSV2.localhost.ResponseObj robj = AppUtil.getInetWS().LORA_SaveDeviceData(AppUtil.tokenID,
                     serverId, cmdName, macId, loraId2, kartId, elektrikDurum, suDurum, errorElektrik, errorSu,
                     krediElektrik, krediSu, kullanimElektrik, kullanimSu, elektrikSayac, suSayac, rawData, processId);
+                if (robj == null)
+                    throw new Exception("Servis cevap hatasi!");
+                if (robj.error != 0)
+                    throw new Exception("Servis cevap hatasi!\r\n" + robj.msg);
                 return;
             }
             if (AppUtil.appParams.DebugMode == 1)

@@ -1,9 +1,10 @@
 using System;
 using System.IO;
 using System.Text;
+using System.Threading;
 using Xunit;
 
-// The project's utilities keep static state (AppUtil, InetUtil's hex fields): one test at a time.
+// The project's utilities keep static state (AppUtil's paths and settings): one test at a time.
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
 namespace LoraNetWSV2.Tests
@@ -85,6 +86,29 @@ namespace LoraNetWSV2.Tests
         }
 
         [Fact]
+        public void HexConversionsOnTwoThreadsKeepTheirOwnResults()
+        {
+            bool yanlis = false;
+            Thread[] isler = new Thread[2];
+            for (int t = 0; t < isler.Length; t++)
+            {
+                long sayi = t == 0 ? 0x1234ABCD : 0x7F;
+                string hex = sayi.ToString("X");
+                isler[t] = new Thread(() =>
+                {
+                    for (int i = 0; i < 20000 && !yanlis; i++)
+                        if (InetUtil.getDecimalValue(hex) != sayi || InetUtil.getHexValue(sayi) != hex
+                            || AppUtil.getDecimalValue(hex) != sayi || AppUtil.getHexValue(sayi) != hex)
+                            yanlis = true;
+                });
+                isler[t].Start();
+            }
+            foreach (Thread t in isler)
+                t.Join();
+            Assert.False(yanlis);
+        }
+
+        [Fact]
         public void RemarkRatingAndClockTexts()
         {
             Assert.Equal("Elektrik krdisi yükleme komutu gönderildi.", InetUtil.getCommandRemarkString(2, true));
@@ -124,6 +148,45 @@ namespace LoraNetWSV2.Tests
             {
                 AppUtil.appPath = eskiYol;
             }
+        }
+
+        [Fact]
+        public void LogCleanupKeepsTheFilesOfTheRetentionDays()
+        {
+            string eskiYol = AppUtil.appPath;
+            AppUtil.appPath = Path.Combine(Path.GetTempPath(), "lora-log-" + Guid.NewGuid().ToString("N")) + "/";
+            try
+            {
+                string logDizini = AppUtil.appPath + "log\\";
+                Directory.CreateDirectory(logDizini);
+                foreach (string ad in new[] { "dun.log", "gecen-hafta.log" })
+                {
+                    DateTime zaman = ad == "dun.log" ? DateTime.Now.AddDays(-1) : DateTime.Now.AddDays(-7);
+                    File.WriteAllText(logDizini + ad, "x");
+                    File.SetCreationTime(logDizini + ad, zaman);
+                    File.SetLastWriteTime(logDizini + ad, zaman);
+                }
+
+                AppUtil.deleteLogFiles(3, logDizini);
+
+                Assert.True(File.Exists(logDizini + "dun.log"));
+                Assert.False(File.Exists(logDizini + "gecen-hafta.log"));
+            }
+            finally
+            {
+                AppUtil.appPath = eskiYol;
+            }
+        }
+
+        [Fact]
+        public void JsonFileKeepsEveryLetter()
+        {
+            string dizin = Path.Combine(Path.GetTempPath(), "lora-json-" + Guid.NewGuid().ToString("N")) + "/";
+            Directory.CreateDirectory(dizin);
+
+            AppUtil.writeJSonData(dizin, "kart.json", "{\"ad\":\"Şükrü Işık\"}");
+
+            Assert.Equal("{\"ad\":\"Şükrü Işık\"}", File.ReadAllText(dizin + "kart.json", Encoding.UTF8));
         }
     }
 }

@@ -94,6 +94,7 @@ namespace LoraNetWSV2.Tests
 
             Exception hata = Assert.Throws<Exception>(() => db.getDeviceList(99));
             Assert.StartsWith("Servis cevap hatasi!", hata.Message);
+            Assert.Throws<Exception>(() => db.saveDeviceData(99, "TARAMA", "", "E9030000", "A1B2C3D4", 17, 0, 0, 0, 500, 0, 0, 0, 0, 0, "AA", 0));
             Assert.Equal(new DateTime(2001, 1, 1), db.writeToDEVLOG(99, 1, 1, "GONDERILEN", 1, "AA"));
         }
     }
