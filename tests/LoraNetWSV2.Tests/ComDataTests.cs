@@ -123,8 +123,10 @@ namespace LoraNetWSV2.Tests
             Assert.Equal("14.11.2023 22:13:20", InetUtil.getSaatString("00F15365"));
         }
 
-        [Fact]
-        public void LogWriterAppendsToTheDeviceAndErrorFiles()
+        /// <summary>
+        /// Runs the test with AppUtil.appPath in a new temporary folder, handing on its log folder.
+        /// </summary>
+        private static void GeciciLogDizininde(Action<string> test)
         {
             string eskiYol = AppUtil.appPath;
             AppUtil.appPath = Path.Combine(Path.GetTempPath(), "lora-log-" + Guid.NewGuid().ToString("N")) + "/";
@@ -132,7 +134,19 @@ namespace LoraNetWSV2.Tests
             {
                 string logDizini = AppUtil.appPath + "log\\";
                 Directory.CreateDirectory(logDizini);
+                test(logDizini);
+            }
+            finally
+            {
+                AppUtil.appPath = eskiYol;
+            }
+        }
 
+        [Fact]
+        public void LogWriterAppendsToTheDeviceAndErrorFiles()
+        {
+            GeciciLogDizininde(logDizini =>
+            {
                 AppUtil.writeToLog2(7, "AABB", "T1", "birinci ğ");
                 AppUtil.writeToLog2(7, "AABB", "T1", "ikinci");
                 AppUtil.writeToLogError("T1", "hata");
@@ -143,39 +157,26 @@ namespace LoraNetWSV2.Tests
                 Assert.Contains(",birinci ğ", icerik);
                 Assert.Contains(",ikinci", icerik);
                 Assert.Contains(",hata", File.ReadAllText(Directory.GetFiles(logDizini, "Error_T1_*.log")[0]));
-            }
-            finally
-            {
-                AppUtil.appPath = eskiYol;
-            }
+            });
         }
 
         [Fact]
         public void LogCleanupKeepsTheFilesOfTheRetentionDays()
         {
-            string eskiYol = AppUtil.appPath;
-            AppUtil.appPath = Path.Combine(Path.GetTempPath(), "lora-log-" + Guid.NewGuid().ToString("N")) + "/";
-            try
+            GeciciLogDizininde(logDizini =>
             {
-                string logDizini = AppUtil.appPath + "log\\";
-                Directory.CreateDirectory(logDizini);
-                foreach (string ad in new[] { "dun.log", "gecen-hafta.log" })
+                foreach (var (ad, gun) in new[] { ("dun.log", 1), ("gecen-hafta.log", 7) })
                 {
-                    DateTime zaman = ad == "dun.log" ? DateTime.Now.AddDays(-1) : DateTime.Now.AddDays(-7);
                     File.WriteAllText(logDizini + ad, "x");
-                    File.SetCreationTime(logDizini + ad, zaman);
-                    File.SetLastWriteTime(logDizini + ad, zaman);
+                    File.SetCreationTime(logDizini + ad, DateTime.Now.AddDays(-gun));
+                    File.SetLastWriteTime(logDizini + ad, DateTime.Now.AddDays(-gun));
                 }
 
                 AppUtil.deleteLogFiles(3, logDizini);
 
                 Assert.True(File.Exists(logDizini + "dun.log"));
                 Assert.False(File.Exists(logDizini + "gecen-hafta.log"));
-            }
-            finally
-            {
-                AppUtil.appPath = eskiYol;
-            }
+            });
         }
 
         [Fact]
