@@ -286,16 +286,12 @@ namespace LoraNetWSV2
                 {
                     try
                     {
-                        long ticks1970 = DateTime.Now.Ticks;
+                        long nowTicks = DateTime.Now.Ticks;
                         long ticks = file.CreationTime.Ticks;
 
-                        long oneMinute = 10000000;
-                        long secDiv = 60;
+                        long oldestTicks = nowTicks - (TimeSpan.TicksPerDay * logGunSayiTmp);
 
-                        long secCount = oneMinute * secDiv * secDiv;
-                        long threeHoursAgo = ticks1970 - (secCount * 24 * logGunSayiTmp);
-
-                        if (ticks < threeHoursAgo)
+                        if (ticks < oldestTicks)
                         {
                             writeToLog(-1, "", "\r\n        Silinen dosya : " + file.Name);
                             file.Delete();
