@@ -346,7 +346,6 @@ namespace LoraNetWSV2
 
         public static long getDecimalValue(byte[] dzPrm)
         {
-            viewHex(dzPrm);
             return getDecimalValue(viewHex(dzPrm).ToUpper().PadLeft(dzPrm.Length * 2, '0'));
         }
 
@@ -355,32 +354,9 @@ namespace LoraNetWSV2
             hexValue = "";
             decimalValue = 0;
             decimalToHex(decimalVal, "");
-            char[] mychar;
-            mychar = hexValue.ToCharArray();
-            int[] mi = new int[mychar.Length / 2];
-            string mystr;
-            int i = 0;
-            int val = 0;
-            for (int j = 0; j < mychar.Length; j++)
-            {
-                int k = Convert.ToInt32(mychar[j]);
-                if (k >= 0x30 && k < 0x3c) k -= 0x30;
-                if (k > 0x3c) k -= 55;
-                if ((j % 2) == 0)
-                {
-                    val += k * 16;
-                }
-                else
-                {
-                    val += k;
-                    mi[i] = val;
-                    val = 0;
-                    i++;
-                }
-            }
-            mystr = hexValue;
+            string mystr = hexValue;
             hexValue = "";
-            return (mystr + hexValue).ToUpper();
+            return mystr.ToUpper();
         }
 
         public static string getHexValuePadLeft(long decimalVal, int lprm)
@@ -388,32 +364,9 @@ namespace LoraNetWSV2
             hexValue = "";
             decimalValue = 0;
             decimalToHex(decimalVal, "");
-            char[] mychar;
-            mychar = hexValue.ToCharArray();
-            int[] mi = new int[mychar.Length / 2];
-            string mystr;
-            int i = 0;
-            int val = 0;
-            for (int j = 0; j < mychar.Length; j++)
-            {
-                int k = Convert.ToInt32(mychar[j]);
-                if (k >= 0x30 && k < 0x3c) k -= 0x30;
-                if (k > 0x3c) k -= 55;
-                if ((j % 2) == 0)
-                {
-                    val += k * 16;
-                }
-                else
-                {
-                    val += k;
-                    mi[i] = val;
-                    val = 0;
-                    i++;
-                }
-            }
-            mystr = hexValue;
+            string mystr = hexValue;
             hexValue = "";
-            return (mystr + hexValue).PadLeft(lprm, '0');
+            return mystr.PadLeft(lprm, '0');
         }
 
 

@@ -27,8 +27,6 @@ namespace LoraNetWSV2
             LoraSendData loraSendData = new LoraSendData();
             loraSendData.loraID = loraID;
             loraSendData.mfID = InetUtil.ReverseByteArray(InetUtil.StringToByteArrayFastest(tomID));
-            string loraIDStrTmp = InetUtil.ByteArrayToString(InetUtil.ReverseByteArray(InetUtil.LongToByteArray(loraSendData.loraID)));
-            string maskTomID = InetUtil.ByteArrayToString(InetUtil.ReverseByteArray(InetUtil.LongToByteArray(10)));
 
             string formatrmName = "FF";
             if (cmdNo == ENUM_PIN_CHANGE)

@@ -122,7 +122,7 @@ namespace LoraNetWSV2
         /// </summary>
         public static int GetHexVal(char hex)
         {
-            int val = (int)hex;
+            int val = hex;
             return val - (val < 58 ? 48 : (val < 97 ? 55 : 87));
         }
 
@@ -171,49 +171,20 @@ namespace LoraNetWSV2
         /// </summary>
         public static long getDecimalValue(byte[] dzPrm)
         {
-            viewHex(dzPrm);
-            
             return getDecimalValue(viewHex(dzPrm).ToUpper().PadLeft(dzPrm.Length * 2, '0'));
         }
 
         /// <summary>
-        /// Builds uppercase hex with no leading zeros, e.g. 255 -&gt; "FF", 0 -&gt; "0". Only the
-        /// resulting hexValue is returned; the pair loop does not change it.
+        /// Builds uppercase hex with no leading zeros, e.g. 255 -&gt; "FF", 0 -&gt; "0".
         /// </summary>
         public static string getHexValue(long decimalVal)
         {
             hexValue = "";
             decimalValue = 0;
             decimalToHex(decimalVal, "");
-            char[] chars = hexValue.ToCharArray();
-            int length = chars.Length;
-
-            int[] decimalval2 = new int[length / 2];
-            int j = 0; int deger = 0;
-
-            for (int i = 0; i < length; i++)
-            {
-                int desimal = Convert.ToInt32(chars[i]);
-                if (desimal >= 48 && desimal < 60) desimal = desimal - 48;
-                if (desimal > 60) desimal = desimal - 55;
-                if (i % 2 == 0)
-                {
-                    deger = deger + (desimal * 16);
-                }
-                else
-                {
-                    deger = deger + desimal;
-                    decimalval2[j] = deger;
-                    deger = 0;
-                    j++;
-                }
-            }
-
             string ret = hexValue;
-            
             hexValue = "";
-            // hexValue was just cleared, so this is simply ret in upper case.
-            return (ret + hexValue).ToUpper();
+            return ret.ToUpper();
         }
 
         /// <summary>
@@ -225,34 +196,9 @@ namespace LoraNetWSV2
             hexValue = "";
             decimalValue = 0;
             decimalToHex(decimalVal, "");
-            char[] chars = hexValue.ToCharArray();
-            int length = chars.Length;
-
-            int[] decimalval2 = new int[length / 2];
-            int j = 0; int deger = 0;
-
-            for (int i = 0; i < length; i++)
-            {
-                int desimal = Convert.ToInt32(chars[i]);
-                if (desimal >= 48 && desimal < 60) desimal = desimal - 48;
-                if (desimal > 60) desimal = desimal - 55;
-                if (i % 2 == 0)
-                {
-                    deger = deger + (desimal * 16);
-                }
-                else
-                {
-                    deger = deger + desimal;
-                    decimalval2[j] = deger;
-                    deger = 0;
-                    j++;
-                }
-            }
-
             string ret = hexValue;
-
             hexValue = "";
-            return (ret + hexValue).PadLeft(lprm, '0');
+            return ret.PadLeft(lprm, '0');
         }
 
         /// <summary>
@@ -414,7 +360,7 @@ namespace LoraNetWSV2
             {
                 for (int i = 0; i < bytes1.Length; i++)
                 {
-                    string hstr = string.Format("{0:x}", (byte)bytes1[i]);
+                    string hstr = string.Format("{0:x}", bytes1[i]);
                     hstr = hstr.PadLeft(2, '0');
                     tdz += hstr;
                 }
@@ -460,7 +406,7 @@ namespace LoraNetWSV2
                     {
                         ib = Convert.ToByte(ival);
                     }
-                    catch (Exception _dex1)
+                    catch (Exception)
                     {
                         ib = 65;
                     }

@@ -17,8 +17,7 @@ namespace LoraNetWSV2
                 // PadLeft makes the text at least eight characters, so a six-character result
                 // gains two leading zeros; longer text is kept whole. ToUpper capitalises hex
                 // letters, which the other X properties do not.
-                string str = InetUtil.ByteArrayToString(InetUtil.LongToByteArray(loraID)).PadLeft(8, '0').ToUpper();
-                return str;
+                return InetUtil.ByteArrayToString(InetUtil.LongToByteArray(loraID)).PadLeft(8, '0').ToUpper();
             }
         }
 

@@ -117,15 +117,14 @@ namespace LoraNetWSV2
         {
             if (AppUtil.servisTipi == 1)
             {
-                string loraId2 = loraIdt4;
                 if (AppUtil.appParams.DebugMode == 1)
                 {
-                    writeToDeviceLog(serverId, AppUtil.LogTag, "WS - saveDeviceData; loraId3:" + loraId2 +
+                    writeToDeviceLog(serverId, AppUtil.LogTag, "WS - saveDeviceData; loraId3:" + loraIdt4 +
                         ", kartId:" + kartId +
                         ", serverId:" + serverId + ", rawData:" + rawData + " ", "");
                 }
                 LoraNetWSV2.localhost.ResponseObj robj = AppUtil.getInetWS().LORA_SaveDeviceData(AppUtil.tokenID,
-                    serverId, cmdName, macId, loraId2, kartId, elektrikDurum, suDurum, errorElektrik, errorSu,
+                    serverId, cmdName, macId, loraIdt4, kartId, elektrikDurum, suDurum, errorElektrik, errorSu,
                     krediElektrik, krediSu, kullanimElektrik, kullanimSu, elektrikSayac, suSayac, rawData, processId);
                 if (robj == null)
                     throw new Exception("Servis cevap hatasi!");
@@ -504,10 +503,9 @@ namespace LoraNetWSV2
                     // that into the 2001-01-01 result.
                     if (dds.Tables.Count <= 0)
                         throw new Exception("Veri kümesi bos!");
-                    System.Data.DataTable dt1 = dds.Tables[0];
-                    if (dt1.Rows.Count <= 0)
-                        throw new Exception("Veri tablosu bos!");
                     DataTable dt = dds.Tables[0];
+                    if (dt.Rows.Count <= 0)
+                        throw new Exception("Veri tablosu bos!");
                     if (dt.Rows.Count > 0)
                     {
                         // A DateTime value passes through unchanged. A string is parsed with tr-TR
