@@ -121,7 +121,7 @@ namespace LoraNetWSV2
             }
             else
             {
-                writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName.ToString() + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX;
+                writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX;
 
                 byte[] dzByte = InetUtil.StringToByteArrayFastest(writeDataPrm);
                 byte checksum = 0;
@@ -129,17 +129,17 @@ namespace LoraNetWSV2
                 {
                     checksum += dzByte[i];
                 }
-                string cmdTypeTmpStr = checksum.ToString("X2");
+                string crcCodeStr = checksum.ToString("X2");
 
 
                 if (cmdNo == ENUM_LORA_ACIL_SU_KAPAT || cmdNo == ENUM_LORA_ACIL_ELEKTRIK_KAPAT ||
                     cmdNo == ENUM_LORA_REQ_POWER_SYSTEM || cmdNo == ENUM_LORA_SET_POWER_SYSTEM)
                 {
-                    writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName.ToString() + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX + cmdTypeTmpStr;
+                    writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX + crcCodeStr;
                 }
                 else
                 {
-                    writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName.ToString() + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX + cmdTypeTmpStr;
+                    writeDataPrm = loraSendData.loraIDX + elektrikSuDurum.ToString() + formatrmName + loraSendData.mfIDStr + loraSendData.MACIDStr + loraSendData.sKrediX + loraSendData.eKrediX + crcCodeStr;
                 }
             }
 
