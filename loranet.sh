@@ -38,7 +38,14 @@ EOF
     echo "Started. Data file: $RUN/veri.xml, service log: src/bin/Debug/net48log/"
     ;;
 stop)
-    for f in servis.lock gateway.pid webservis.pid; do
+    # The service ends its pass first, so the stand-ins go only after it has exited.
+    if [ -f "$RUN/servis.lock" ]; then
+        pid=$(cat "$RUN/servis.lock")
+        kill "$pid" 2>/dev/null || true
+        for i in $(seq 100); do kill -0 "$pid" 2>/dev/null || break; sleep 0.2; done
+        rm -f "$RUN/servis.lock"
+    fi
+    for f in gateway.pid webservis.pid; do
         if [ -f "$RUN/$f" ]; then
             kill "$(cat "$RUN/$f")" 2>/dev/null || true
             rm -f "$RUN/$f"
